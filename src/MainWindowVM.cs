@@ -21,7 +21,12 @@ namespace TranscribeFile.ViewModels
 			// This VM owns the key and releases it in Dispose.
 			this.registryKey = Whisper.WhisperRegistry.createSubKey("TranscribeFile", version);
 			this.window = window;
+			this.inputFiles = new InputFilesVM(this);
+			this.progress = new ProgressVM(window.Dispatcher);
 		}
+		//
+		public InputFilesVM inputFiles { get; }
+		public ProgressVM progress { get; }
 		//
 		public void Dispose() => this.registryKey.Dispose();
 		//
