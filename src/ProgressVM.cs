@@ -73,6 +73,7 @@ namespace TranscribeFile.ViewModels
 				// Clamps the fraction into the range m_progress to 1.
 				completed = Math.Max(completed, this.m_progress);
 				completed = Math.Min(completed, 1);
+				this.m_progress = completed;
 				// Maps the file fraction into this file's slice of the overall bar. With min 0.5,
 				// mul 0.25 and fraction 0.4, the value is 0.6.
 				this.totalProgressValue = completed * this.totalProgressMul + this.totalProgressMin;
