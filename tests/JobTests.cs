@@ -1,4 +1,6 @@
 using System;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using TranscribeFile.ViewModels;
 using Xunit;
 
@@ -43,6 +45,21 @@ namespace TranscribeFile.Tests
 			// Through the implicit conversion that the window's Transcribe uses.
 			EngineFileOptions options = new Voxtral.VoxtralFileOptions();
 			Assert.Equal("Transcribe speech to text", ((VoxtralOptions)options).formatSummary());
+		}
+		//
+		[Fact]
+		public void totalProgressNeverMovesBackWithinAFile()
+		{
+			// Built bare, since its Dispatcher can't load on plain .NET. The file's slice is the
+			// whole bar, and a window reports 0.3 after another reported 0.5.
+			ProgressVM progress = (ProgressVM)RuntimeHelpers.GetUninitializedObject(typeof(ProgressVM));
+			const BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Instance;
+			typeof(ProgressVM).GetField("syncRoot", bf).SetValue(progress, new object());
+			typeof(ProgressVM).GetField("totalProgressMul", bf).SetValue(progress, 1d);
+			MethodInfo updateWithMax = typeof(ProgressVM).GetMethod("updateWithMax", bf);
+			updateWithMax.Invoke(progress, new object[] { 0.5, 0d });
+			updateWithMax.Invoke(progress, new object[] { 0.3, 0d });
+			Assert.Equal(0.5, progress.totalProgressValue);
 		}
 	}
 }
