@@ -8,21 +8,21 @@ using Whisper.Utils;
 namespace TranscribeFile.ViewModels
 {
 	/// <summary>
-	/// total counts every path seen and added counts only new ones. errorShown means a message box
+	/// total counts every path seen and added counts only new ones. messageShown means a message box
 	/// was already shown, whether info or error.
 	/// </summary>
 	readonly struct AddStatus
 	{
-		public AddStatus(int total, int added, bool errorShown)
+		public AddStatus(int total, int added, bool messageShown)
 		{
 			this.total = total;
 			this.added = added;
-			this.errorShown = errorShown;
+			this.messageShown = messageShown;
 		}
 		//
 		public readonly int total;
 		public readonly int added;
-		public readonly bool errorShown;
+		public readonly bool messageShown;
 	}
 	//
 	public sealed class InputFilesVM
@@ -87,8 +87,8 @@ namespace TranscribeFile.ViewModels
 		{
 			// The fact there are no files is indistinguishable from an error, unless we test here.
 			AddStatus status = this.addAudioFiles(paths, title);
-			if (status.errorShown || status.total != 0)
-				// Either displayed an error, or none because the list was empty.
+			if (status.messageShown || status.total != 0)
+				// Either a message was shown, or files were found and none needed one.
 				return;
 			//
 			// Display this to indicate everything went fine but no audio files were found.
