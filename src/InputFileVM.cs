@@ -78,8 +78,7 @@ namespace TranscribeFile.ViewModels
 		internal void setFailed(string what, Exception ex)
 		{
 			// The tooltip is the operation name, a newline, then the trimmed exception message.
-			string message = ex.Message.Trim();
-			message = what + "\n" + message;
+			string message = what + "\n" + ex.Message.Trim();
 			this.setState(eFileState.Failed, message);
 		}
 	}

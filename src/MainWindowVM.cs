@@ -43,8 +43,7 @@ namespace TranscribeFile.ViewModels
 		{
 			// Same text layout as InputFileVM.setFailed: operation, newline, trimmed exception
 			// message.
-			string message = ex.Message.Trim();
-			message = what + "\n" + message;
+			string message = what + "\n" + ex.Message.Trim();
 			MessageBox.Show(window, message, "Operation failed", MessageBoxButton.OK, MessageBoxImage.Exclamation);
 		}
 		//

@@ -82,12 +82,7 @@ namespace TranscribeFile.ViewModels
 		//
 		internal void onWindowBegin(TimeSpan begin, TimeSpan end)
 		{
-			double completed = begin.Ticks;
-			double pending = end.Ticks;
-			//
-			completed *= this.timeMultiplier;
-			pending *= this.timeMultiplier;
-			this.updateWithMax(completed, pending);
+			this.updateWithMax(this.timeMultiplier * begin.Ticks, this.timeMultiplier * end.Ticks);
 			this.updateState(eJobState.Transcribe);
 		}
 		//
